@@ -226,7 +226,7 @@ public static class Scenes
         actors.bloodPrefab = EngineHost.NewPrefab("Blood");
         GameObject getter = EngineHost.NewPrefab("ItemGetter");
         getter.AddComponent<SphereCollider>().isTrigger = true;
-        getter.GetComponent<SphereCollider>().radius = 1f;
+        getter.GetComponent<SphereCollider>().radius = 1.5f;
         ItemGetterType item = getter.AddComponent<ItemGetterType>();
         item.itemType = SystemEnums.cItemType.money;
         item.value = 100;

@@ -202,8 +202,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (GameObject g in objects) g.destroyed = true;
-            foreach (Component c in components) c.destroyed = true;
+            foreach (GameObject g in objects.ToArray())
+                if (!g.destroyed && g.tr.par == null) Destroy(g, true);
             objects.Clear(); components.Clear();
             building = inFrame = inFixed = false;
             Time.timeScale = 1; Time.time = 0; Time.frameCount = 0; Time.frameDelta = 0;
