@@ -73,10 +73,10 @@ public class VRInputHandler : MonoBehaviour
 				isOnButton = false;
 			
 			//action
+			buttonList[n].GetComponent<VRButton>().Pressing = isOnButton;
 			if(isOnButton)
 			{
 				lastPressedButton = buttonList[n].GetComponent<VRButton>();
-				lastPressedButton.Pressing = true;
 			}			
 		}
 	}
