@@ -100,6 +100,8 @@ public class VRInputHandler : MonoBehaviour
 			if(enableCursorCounter >= GeneralConfig.TIME_FOR_VR_ACTIONS)
 				SystemDefines.WE_ARE_ON_VR_MENU = true;
 		}
+		else
+			enableCursorCounter = 0;
 	}
 }
 }
