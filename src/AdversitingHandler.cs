@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Advertisements;
 
 namespace MelsaVex.VRSystem
 {
@@ -50,7 +51,7 @@ namespace MelsaVex.VRSystem
             {
                 if (Singleton != null)
                 {
-                    bool adShown = false;
+                    bool adShown = Advertisement.IsReady("rewardedVideoZone");
 
                     if (adShown)
                     {
@@ -59,6 +60,7 @@ namespace MelsaVex.VRSystem
                             ItemShopHandler.Singleton.ShowSpecificStoreInformation("Watching\nvideo!", 0.5f);
                         }
                         Singleton.weCanSeeVideosNow = false;
+                        Advertisement.Show("rewardedVideoZone", new ShowOptions { resultCallback = r => { if (r == ShowResult.Failed) DoOnFail(); else DoOnClosed(); } });
                     }
                     else
                     {
