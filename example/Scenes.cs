@@ -93,8 +93,8 @@ public static class Scenes
         Transform model = Obj("Model", go.transform).transform;
         model.gameObject.AddComponent<Animator>();
         Obj("Spine", model, 0, 1.2f, 0);
-        Obj("mixamorig:LeftHand", model, -0.25f, 1.2f, 0.5f);
-        Obj("mixamorig:RightHand", model, 0.25f, 1.2f, 0.5f);
+        Obj("mixamorig:LeftHand", model, -0.25f, 1.2f, 1f);
+        Obj("mixamorig:RightHand", model, 0.25f, 1.2f, 1f);
         Obj("f01", model, 0, 1, 0).AddComponent<Renderer>();
         Obj("Weapons", go.transform, 0.3f, 1.4f, 0.3f);
         Obj("MainFocus", go.transform, 0, 1.6f, 0);
