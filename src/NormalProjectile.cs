@@ -39,7 +39,8 @@ public class NormalProjectile : MonoBehaviour {
 	}
 
 	bool IsIgnored(RaycastHit hit){
-		if(hit.collider == ownCollider)
+		// Triggers (pick-ups, strikers' reach) are not bodies: shots pass through them
+		if(hit.collider == ownCollider || hit.collider.isTrigger)
 			return true;
 		ActorTypeExpanded a = SystemFunctions.GetParentActorTypeExpanded(hit.transform);
 		return a && a.gameObject == shooter;
