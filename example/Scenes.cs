@@ -268,8 +268,9 @@ public static class Scenes
 
         GameObject barrel = Obj("Barrel", null, -4, 0, 0);
         BoxCollider barrelBody = barrel.AddComponent<BoxCollider>();
-        barrelBody.center = new Vector3(0, 0.6f, 0);
-        barrelBody.size = new Vector3(1f, 1.2f, 1f);
+        // As tall as the guns are held (1.4 m): shots fly level
+        barrelBody.center = new Vector3(0, 0.8f, 0);
+        barrelBody.size = new Vector3(1f, 1.6f, 1f);
         barrel.AddComponent<ExplosionableType>();
 
         Car(Obj("ParkedCar", null, 3, 0, 9));
