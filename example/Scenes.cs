@@ -93,8 +93,8 @@ public static class Scenes
         Transform model = Obj("Model", go.transform).transform;
         model.gameObject.AddComponent<Animator>();
         Obj("Spine", model, 0, 1.2f, 0);
-        Obj("mixamorig:LeftHand", model, -0.25f, 1.2f, 0.5f);
-        Obj("mixamorig:RightHand", model, 0.25f, 1.2f, 0.5f);
+        Obj("mixamorig:LeftHand", model, -0.25f, 1.2f, 1f);
+        Obj("mixamorig:RightHand", model, 0.25f, 1.2f, 1f);
         Obj("f01", model, 0, 1, 0).AddComponent<Renderer>();
         Obj("Weapons", go.transform, 0.3f, 1.4f, 0.3f);
         Obj("MainFocus", go.transform, 0, 1.6f, 0);
@@ -268,8 +268,9 @@ public static class Scenes
 
         GameObject barrel = Obj("Barrel", null, -4, 0, 0);
         BoxCollider barrelBody = barrel.AddComponent<BoxCollider>();
-        barrelBody.center = new Vector3(0, 0.6f, 0);
-        barrelBody.size = new Vector3(1f, 1.2f, 1f);
+        // As tall as the guns are held (1.4 m): shots fly level
+        barrelBody.center = new Vector3(0, 0.8f, 0);
+        barrelBody.size = new Vector3(1f, 1.6f, 1f);
         barrel.AddComponent<ExplosionableType>();
 
         Car(Obj("ParkedCar", null, 3, 0, 9));
