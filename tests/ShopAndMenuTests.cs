@@ -127,15 +127,16 @@ public class ShopAndMenuTests : Play
     public void AdvertsPlayAtStartAndEveryFiveMinutesAndPayEveryPeriod()
     {
         Host.Start();
-        // Set up: automatic videos every 2 minutes (a build setting), apart from AdsHandler's 5
-        AdvertisingConfig.TIME_PERIOD_TO_SHOW_ADVERTISING = 120;
         Run("wait 3.1");
         Assert.False(Advertisement.IsReady());
 
-        Run("wait 1.9", "press TapToStartButton", "wait 245");
-        Assert.Equal(5000, Money);
-        for (int i = 0; i < 5000 && Advertisement.IsReady(); i++) Run("wait 0.02");
+        Run("wait 1.9", "press TapToStartButton");
+        for (int i = 0; i < 20000 && Advertisement.IsReady(); i++) Run("wait 0.02");
         Assert.InRange(Time.frameCount / 50f, 302.9f, 303.3f);
+        Assert.Equal(0, Money);
+
+        Run("wait 12");
+        Assert.Equal(AdversitingHandler.Singleton.PerVideoMoneyIncrease, Money);
     }
 
     [Fact]
