@@ -13,7 +13,7 @@ using UnityStandardAssets.CrossPlatformInput;
 
 public static class Host
 {
-    public static string SaveFolder = "save/";
+    public static string SaveFolder = "save";
 
     // The game's static settings and flags as the build starts, put back at every start.
     static readonly Dictionary<FieldInfo, object> initial = new Dictionary<FieldInfo, object>();

@@ -106,7 +106,7 @@ public class GuiImageRotator : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Each rendered frame turns 90 × fixedDeltaTime degrees: 1.8° per frame with a 0.02 step.
-        gameObject.GetComponent<RectTransform>().Rotate(new Vector3(0f, 0f, 90f) * Time.fixedDeltaTime);
+        // Turns 90 degrees per real second at any frame rate and time scale.
+        gameObject.GetComponent<RectTransform>().Rotate(new Vector3(0f, 0f, 90f) * Time.unscaledDeltaTime);
     }
 }

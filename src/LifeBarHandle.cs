@@ -13,7 +13,7 @@ public class LifeBarHandle : MonoBehaviour {
 	void Start () {
 		LifeBarFull = SystemFunctions.GetTransformInChildsByName(transform,"LifeBarFull");
 
-		LifeBarFullOriginalPosition = LifeBarFull.transform.position;
+		LifeBarFullOriginalPosition = LifeBarFull.transform.localPosition;
 		LifeBarFullOriginalScale = LifeBarFull.transform.localScale;
 	}
 	
@@ -23,8 +23,9 @@ public class LifeBarHandle : MonoBehaviour {
 		Vector3 localScale = LifeBarFullOriginalScale;
 		localScale.x *= percentValue;
 
-		// The position is restored every frame so scaling never moves the bar's anchor point.
-		LifeBarFull.transform.position = LifeBarFullOriginalPosition;
+		// The local position is restored every frame so scaling never moves the bar's anchor point,
+		// while the bar still follows its parent.
+		LifeBarFull.transform.localPosition = LifeBarFullOriginalPosition;
 		LifeBarFull.transform.localScale = localScale;
 	}
 }

@@ -87,7 +87,7 @@ public class SavegamesHandler {
 		
 		string configPath = Path + configFileName;
 
-		configPath = Application.persistentDataPath + configFileName;
+		configPath = Application.persistentDataPath + "/" + configFileName;
 
 		CreateFileIfNotExists(configPath);
 		

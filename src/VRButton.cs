@@ -52,9 +52,9 @@ namespace MelsaVex.VRSystem
         {
             if (this.pressing)
             {
-                // Adds the fixed step every frame rather than the frame time, so the real hold
-                // time depends on the frame rate.
-                this.pressingCounter += Time.fixedDeltaTime;
+                // Adds the real frame time, so the hold lasts the same at any frame rate, and also
+                // while the VR menu has stopped the time scale.
+                this.pressingCounter += Time.unscaledDeltaTime;
             }
             else
             {

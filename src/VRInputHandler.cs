@@ -49,12 +49,12 @@ public class VRInputHandler : MonoBehaviour
 			//check all the square
 			bool isOnButton = true;
 
-			// The hit area extends rect.width from the position on both axes. For width 100 at
-			// (500, 300), x runs 400–600 and y runs 200–400.
+			// The hit area extends rect.width from the position across and rect.height up and down.
+			// For 100 × 50 at (500, 300), x runs 400–600 and y runs 250–350.
 			float bleft = buttonList[n].position.x - buttonList[n].rect.width;
 			float bright = buttonList[n].position.x + buttonList[n].rect.width;
-			float btop = buttonList[n].position.y + buttonList[n].rect.width;
-			float bdown = buttonList[n].position.y - buttonList[n].rect.width;
+			float btop = buttonList[n].position.y + buttonList[n].rect.height;
+			float bdown = buttonList[n].position.y - buttonList[n].rect.height;
 						
 			//left
 			if(rt.position.x < bleft)

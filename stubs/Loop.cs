@@ -21,6 +21,8 @@ namespace UnityEngine
         internal static float frameDelta;
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime => 0.02f;
+        // The host runs each frame as 1/50 of a real second, whatever the time scale
+        public static float unscaledDeltaTime => 0.02f;
         public static float deltaTime => Engine.inFixed ? fixedDeltaTime : Engine.inFrame ? frameDelta : 0.02f * timeScale;
         public static float time { get; internal set; }
         public static int frameCount { get; internal set; }

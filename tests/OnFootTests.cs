@@ -149,6 +149,10 @@ public class OnFootTests : Play
         Assert.InRange(player.Health, 60, 90);
         Assert.True(Shown("HitReceiveBackGround"));
         Assert.Equal(player.Health / 100, Find<Transform>("LifeBarFull").localScale.x, 0.001);
+        // The bar follows its parent when that moves
+        Find<Transform>("LifeBar").position += new Vector3(0, 40, 0);
+        Run("wait 0.02");
+        Assert.Equal(Find<Transform>("LifeBar").position, Find<Transform>("LifeBarFull").position);
         Run("wait 1");
         Assert.InRange(Find<UnityEngine.UI.Image>("HitReceiveBackGround").color.a, 0.4f, 0.6f);
         Run("wait 1");

@@ -13,7 +13,7 @@ public abstract class Play : IDisposable
 {
     readonly StringWriter log = new StringWriter();
     readonly TextWriter console = Console.Out;
-    readonly string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid()) + "/";
+    readonly string folder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
 
     protected Play()
     {
