@@ -154,9 +154,9 @@ public class ItemShopHandler : MonoBehaviour {
 			text += "Bullet ratio... " + selectedWeaponType.numberOfProjectilesPerShoot + "\n";
 
 
-			// Typewriter reveal: 40 × fixedDeltaTime characters per call, whatever the frame rate.
-			// With 0.02 that is 0.8 characters per frame, or 48 per second at 60 fps.
-			numberOfDescriptionCharsToShowInPause += 40f* Time.fixedDeltaTime;
+			// Typewriter reveal: 40 characters per real second, whatever the frame rate, also while
+			// the shop has stopped the time scale.
+			numberOfDescriptionCharsToShowInPause += 40f* Time.unscaledDeltaTime;
 			// Capping at Length-1 keeps Substring in range and leaves off the trailing newline.
 			if(numberOfDescriptionCharsToShowInPause >= text.Length-1)
 			   numberOfDescriptionCharsToShowInPause = text.Length-1;
@@ -181,9 +181,8 @@ public class ItemShopHandler : MonoBehaviour {
 			else
 			   SpecificStoreInformation.color = Color.red;
 
-			// The message timer uses fixedDeltaTime per Update call, so its real duration depends
-			// on frame rate.
-			specificStoreInformationCounter -= Time.fixedDeltaTime;
+			// The message timer counts real seconds, whatever the frame rate.
+			specificStoreInformationCounter -= Time.unscaledDeltaTime;
 				
 
 			if(CrossPlatformInputManager.GetButtonDown("UnlockButton"))
