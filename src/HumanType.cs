@@ -377,10 +377,10 @@ namespace MelsaVex.VRSystem{
 		}
 		void SetAnimationNameByLayer(int layer, string name){
 			switch(layer){
-			case 0:
+			case GeneralDefines.DOWN_PART_LAYER:
 				downPartAnimationName = name;
 				break;
-			case 1:
+			case GeneralDefines.UP_PART_LAYER:
 				upPartAnimationName = name;
 				break;
 			}
@@ -404,31 +404,31 @@ namespace MelsaVex.VRSystem{
 
 			// First we need to clean our last animation state if we are receiving a shoot..
 			if(receivingShoot){
-				SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_RECEIVING_HIT);
+				SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_RECEIVING_HIT);
 			}
 
 			if(doingAnAttack){
 				switch(strikeAnimationIndex){
 				case 0:
-					SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_ATTACK_1);
+					SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_ATTACK_1);
 					break;
 				case 1:
-					SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_ATTACK_2);
+					SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_ATTACK_2);
 					break;
 				case 2:
-					SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_ATTACK_3);
+					SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_ATTACK_3);
 					break;
 				}
 			}
 
 			AnimatorStateInfo stateInfo;
-			stateInfo = mainAnimator.GetCurrentAnimatorStateInfo(0);
-			if(!mainAnimator.IsInTransition(0) && !stateInfo.IsName(downPartAnimationName)){
-				mainAnimator.CrossFade(downPartAnimationName, transitionDuration, 0, normalizedTime);
+			stateInfo = mainAnimator.GetCurrentAnimatorStateInfo(GeneralDefines.DOWN_PART_LAYER);
+			if(!mainAnimator.IsInTransition(GeneralDefines.DOWN_PART_LAYER) && !stateInfo.IsName(downPartAnimationName)){
+				mainAnimator.CrossFade(downPartAnimationName, transitionDuration, GeneralDefines.DOWN_PART_LAYER, normalizedTime);
 			}
 
 			//##### BY SCRIPT... BECAUSE WE HAVE A BUG IN UNITY ###
-			stateInfo = mainAnimator.GetCurrentAnimatorStateInfo(1);
+			stateInfo = mainAnimator.GetCurrentAnimatorStateInfo(GeneralDefines.UP_PART_LAYER);
 			// During strike or receivingHit we don't by NORMAL animations... we have a problem!
 			if(doingAnAttack || receivingShoot){
 				// Layer 1 is forced with Play while an attack or hit plays. The flags are cleared
@@ -438,9 +438,9 @@ namespace MelsaVex.VRSystem{
         	   		doingAnAttack = false;
 					receivingShoot = false;
 				}
-				mainAnimator.Play(upPartAnimationName, 1);
-			}else if(!mainAnimator.IsInTransition(1) && !stateInfo.IsName(upPartAnimationName)){
-				mainAnimator.CrossFade(upPartAnimationName, transitionDuration, 1, normalizedTime);
+				mainAnimator.Play(upPartAnimationName, GeneralDefines.UP_PART_LAYER);
+			}else if(!mainAnimator.IsInTransition(GeneralDefines.UP_PART_LAYER) && !stateInfo.IsName(upPartAnimationName)){
+				mainAnimator.CrossFade(upPartAnimationName, transitionDuration, GeneralDefines.UP_PART_LAYER, normalizedTime);
 			}
 		}
 		void OnCollisionStay(Collision col){
@@ -774,65 +774,65 @@ namespace MelsaVex.VRSystem{
 					CheckAIBehaviourTypeChange();
 
 					if(actorUpPartState == SystemEnums.cActorUpPartState.armed){
-						SetAnimationNameByLayer(1, GetActualArmedAnimationName());
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GetActualArmedAnimationName());
 					}else if(actorUpPartState == SystemEnums.cActorUpPartState.notArmed){
-						SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_IDLE_NORMAL);
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_IDLE_NORMAL);
 					}	
-					SetAnimationNameByLayer(0, GeneralDefines.ANIMATION_IDLE_NORMAL);
+					SetAnimationNameByLayer(GeneralDefines.DOWN_PART_LAYER, GeneralDefines.ANIMATION_IDLE_NORMAL);
 					break;
 				case SystemEnums.cActorDownPartState.walkingForward:
 					CheckAIBehaviourTypeChange();
 
 					if(actorUpPartState == SystemEnums.cActorUpPartState.armed){
-						SetAnimationNameByLayer(1, GetActualArmedAnimationName());
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GetActualArmedAnimationName());
 					}else if(actorUpPartState == SystemEnums.cActorUpPartState.notArmed){
-						SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_WALKING_FORWARD_NORMAL);
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_WALKING_FORWARD_NORMAL);
 					}	
-					SetAnimationNameByLayer(0, GeneralDefines.ANIMATION_WALKING_FORWARD_NORMAL);
+					SetAnimationNameByLayer(GeneralDefines.DOWN_PART_LAYER, GeneralDefines.ANIMATION_WALKING_FORWARD_NORMAL);
 					break;
 				case SystemEnums.cActorDownPartState.walkingBackward:
 					if(actorUpPartState == SystemEnums.cActorUpPartState.armed){
-						SetAnimationNameByLayer(1, GetActualArmedAnimationName());
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GetActualArmedAnimationName());
 					}else if(actorUpPartState == SystemEnums.cActorUpPartState.notArmed){
-						SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_WALKING_BACKWARD_NORMAL);
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_WALKING_BACKWARD_NORMAL);
 					}	
-					SetAnimationNameByLayer(0, GeneralDefines.ANIMATION_WALKING_BACKWARD_NORMAL);
+					SetAnimationNameByLayer(GeneralDefines.DOWN_PART_LAYER, GeneralDefines.ANIMATION_WALKING_BACKWARD_NORMAL);
 					break;
 				case SystemEnums.cActorDownPartState.runningForward:
 					CheckAIBehaviourTypeChange();
 
 					if(actorUpPartState == SystemEnums.cActorUpPartState.armed){
-						SetAnimationNameByLayer(1, GetActualArmedAnimationName());
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GetActualArmedAnimationName());
 					}else if(actorUpPartState == SystemEnums.cActorUpPartState.notArmed){
-						SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_RUNNING_FORWARD_NORMAL);
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_RUNNING_FORWARD_NORMAL);
 					}	
-					SetAnimationNameByLayer(0, GeneralDefines.ANIMATION_RUNNING_FORWARD_NORMAL);
+					SetAnimationNameByLayer(GeneralDefines.DOWN_PART_LAYER, GeneralDefines.ANIMATION_RUNNING_FORWARD_NORMAL);
 					break;
 				case SystemEnums.cActorDownPartState.strafeLeft:
 					if(actorUpPartState == SystemEnums.cActorUpPartState.armed){
-						SetAnimationNameByLayer(1, GetActualArmedAnimationName());
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GetActualArmedAnimationName());
 					}else if(actorUpPartState == SystemEnums.cActorUpPartState.notArmed){
-						SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_WALKING_LEFT_NORMAL);
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_WALKING_LEFT_NORMAL);
 					}	
-					SetAnimationNameByLayer(0, GeneralDefines.ANIMATION_WALKING_LEFT_NORMAL);
+					SetAnimationNameByLayer(GeneralDefines.DOWN_PART_LAYER, GeneralDefines.ANIMATION_WALKING_LEFT_NORMAL);
 					break;
 				case SystemEnums.cActorDownPartState.strafeRight:
 					if(actorUpPartState == SystemEnums.cActorUpPartState.armed){
-						SetAnimationNameByLayer(1, GetActualArmedAnimationName());
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GetActualArmedAnimationName());
 					}else if(actorUpPartState == SystemEnums.cActorUpPartState.notArmed){
-						SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_WALKING_RIGHT_NORMAL);
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_WALKING_RIGHT_NORMAL);
 					}	
-					SetAnimationNameByLayer(0, GeneralDefines.ANIMATION_WALKING_RIGHT_NORMAL);
+					SetAnimationNameByLayer(GeneralDefines.DOWN_PART_LAYER, GeneralDefines.ANIMATION_WALKING_RIGHT_NORMAL);
 					break;
 				case SystemEnums.cActorDownPartState.runningForwardFromDanger:
 					CheckAIBehaviourTypeChange();
 
 					if(actorUpPartState == SystemEnums.cActorUpPartState.armed){
-						SetAnimationNameByLayer(1, GetActualArmedAnimationName());
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GetActualArmedAnimationName());
 					}else if(actorUpPartState == SystemEnums.cActorUpPartState.notArmed){
-						SetAnimationNameByLayer(1, GeneralDefines.ANIMATION_RUNNING_FORWARD_NORMAL);
+						SetAnimationNameByLayer(GeneralDefines.UP_PART_LAYER, GeneralDefines.ANIMATION_RUNNING_FORWARD_NORMAL);
 					}	
-					SetAnimationNameByLayer(0, GeneralDefines.ANIMATION_RUNNING_FORWARD_NORMAL);
+					SetAnimationNameByLayer(GeneralDefines.DOWN_PART_LAYER, GeneralDefines.ANIMATION_RUNNING_FORWARD_NORMAL);
 					break;
 				}
 			}
@@ -900,7 +900,7 @@ namespace MelsaVex.VRSystem{
 				break;
 			case SystemEnums.cActorUpPartState.shooting:
 				AnimatorStateInfo stateInfo;
-				stateInfo = mainAnimator.GetCurrentAnimatorStateInfo(0);
+				stateInfo = mainAnimator.GetCurrentAnimatorStateInfo(GeneralDefines.DOWN_PART_LAYER);
 				if(stateInfo.normalizedTime > 0.99f){
 					actorUpPartState = SystemEnums.cActorUpPartState.armed;
 				}
