@@ -22,7 +22,7 @@ public class ActorHandler : MonoBehaviour {
 	void Start () {
 		GameObject container = SystemFunctions.GenerateNewRootGameObject("Bloods");
 		for(int i = 0; i < 5; i++){
-			GameObject go = (GameObject)Instantiate(bloodPrefab);
+			GameObject go = Instantiate(bloodPrefab);
 			go.transform.parent = container.transform;
 			go.SetActive(false);
 			bloodList.Add(go);
@@ -67,7 +67,7 @@ public class ActorHandler : MonoBehaviour {
 	}
 
 	public void FreeNewItemGetter(Vector3 pos){
-		GameObject g = (GameObject)Instantiate(itemGetterPrefab);
+		GameObject g = Instantiate(itemGetterPrefab);
 		g.transform.position = pos;
 		g.SetActive(true);
 	}

@@ -51,9 +51,7 @@ namespace MelsaVex.VRSystem
             {
                 if (Singleton != null)
                 {
-                    bool adShown = Advertisement.IsReady("rewardedVideoZone");
-
-                    if (adShown)
+                    if (Advertisement.IsReady("rewardedVideoZone"))
                     {
                         if (ItemShopHandler.Singleton)
                         {

@@ -33,7 +33,7 @@ public class ExplosionableType : MonoBehaviour {
 
 	void NewEffect(GameObject prefab){
 		if(prefab){
-			GameObject g = (GameObject)Instantiate(prefab);
+			GameObject g = Instantiate(prefab);
 			g.transform.position = transform.position;
 		}
 	}

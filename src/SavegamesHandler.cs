@@ -83,11 +83,7 @@ public class SavegamesHandler {
 	//file funcionts
 	string GetConfigFilePath()
 	{
-		string Path = Application.dataPath + "/CSSystem/Config/";
-		
-		string configPath = Path + configFileName;
-
-		configPath = Application.persistentDataPath + "/" + configFileName;
+		string configPath = Application.persistentDataPath + "/" + configFileName;
 
 		CreateFileIfNotExists(configPath);
 		

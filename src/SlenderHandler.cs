@@ -39,7 +39,7 @@ public class SlenderHandler : MonoBehaviour {
 		//slender intiail creation and system
 		if(slenderPrefab)
 		{
-			slender = (Instantiate(slenderPrefab) as GameObject).GetComponent<HumanType>();
+			slender = Instantiate(slenderPrefab).GetComponent<HumanType>();
 			slender.gameObject.SetActive(false);
 
 			slender.gameObject.name = slenderPrefab.name;

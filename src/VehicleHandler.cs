@@ -37,7 +37,7 @@ namespace MelsaVex.VRSystem
                 {
                     // trafficCarList starts empty and only this loop fills it, so car i always
                     // starts at waypoint i.
-                    CarType car = ((CarType)Instantiate(carPrefab)).GetComponent<CarType>();
+                    CarType car = Instantiate(carPrefab).GetComponent<CarType>();
 
                     car.name = carPrefab.name + "_" + (i + 1);
                     car.gameObject.AddComponent<TrafficCarType>();

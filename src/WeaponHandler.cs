@@ -51,7 +51,7 @@ namespace MelsaVex.VRSystem
             // 9 flashes: a tenth shot within the 0.1 s flash time reuses the oldest one.
             for (int i = 0; i < 9; i++)
             {
-                GameObject go = (GameObject)Instantiate(weaponFlashPrefab);
+                GameObject go = Instantiate(weaponFlashPrefab);
                 go.transform.parent = container.transform;
                 go.gameObject.SetActive(false);
 
@@ -68,7 +68,7 @@ namespace MelsaVex.VRSystem
             // flying.
             for (int i = 0; i < 40; i++)
             {
-                NormalProjectile bulletTemp = ((GameObject)Instantiate(bulletPrefab)).GetComponent<NormalProjectile>();
+                NormalProjectile bulletTemp = Instantiate(bulletPrefab).GetComponent<NormalProjectile>();
                 bulletTemp.transform.parent = container.transform;
                 bulletTemp.gameObject.SetActive(false);
                 bulletList.Add(bulletTemp);
@@ -82,7 +82,7 @@ namespace MelsaVex.VRSystem
             // 9 rockets, reused the same way as bullets.
             for (int i = 0; i < 9; i++)
             {
-                NormalProjectile rocketTemp = ((GameObject)Instantiate(rocketPrefab)).GetComponent<NormalProjectile>();
+                NormalProjectile rocketTemp = Instantiate(rocketPrefab).GetComponent<NormalProjectile>();
                 rocketTemp.transform.parent = container.transform;
                 rocketTemp.gameObject.SetActive(false);
                 rocketList.Add(rocketTemp);

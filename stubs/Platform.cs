@@ -27,7 +27,6 @@ namespace UnityEngine
     public static class Application
     {
         public static string persistentDataPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GameData");
-        public static string dataPath { get; set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "GameData", "Data");
     }
 
     public static class RenderSettings
