@@ -39,7 +39,7 @@ namespace MelsaVex.VRSystem
         private Vector3 extraRotationTarget = Vector3.zero;
         private Vector3 extraRotationActual = Vector3.zero;
 
-        CardboardHead carboardHead = null;
+        CardboardHead cardboardHead = null;
         StereoController stereoController = null;
         Camera cameraHandler_Left = null;
         public Camera CameraHandler_Left
@@ -65,7 +65,7 @@ namespace MelsaVex.VRSystem
         {
             if (GeneralConfig.VR_ENABLED)
             {
-                carboardHead = this.gameObject.GetComponent<CardboardHead>();
+                cardboardHead = this.gameObject.GetComponent<CardboardHead>();
                 stereoController = this.gameObject.GetComponent<StereoController>();
                 // In VR the hierarchy must contain a child named "CameraHandler Left" with a
                 // Camera.
@@ -79,7 +79,7 @@ namespace MelsaVex.VRSystem
             // (for example entering a vehicle) is picked up.
             if (GeneralConfig.VR_ENABLED && TotalHandler.Singleton && TotalHandler.Singleton.MainActor)
             {
-                carboardHead.target = TotalHandler.Singleton.MainActor.transform;
+                cardboardHead.target = TotalHandler.Singleton.MainActor.transform;
                 stereoController.centerOfInterest = TotalHandler.Singleton.MainActor.transform;
             }
         }

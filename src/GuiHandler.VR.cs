@@ -80,8 +80,6 @@ namespace MelsaVex.VRSystem
                     // the same content.
                     VR_LoadingBarPercentajeLeft.text = ((int)VR_Loading_SomethingIntestingLastCounter) + "%";
                     VR_LoadingBarPercentajeRight.text = VR_LoadingBarPercentajeLeft.text;
-                    VR_LoadingBarPercentajeLeft.text = ((int)VR_Loading_SomethingIntestingLastCounter) + "%";
-                    VR_LoadingBarPercentajeRight.text = VR_LoadingBarPercentajeLeft.text;
                     VR_LoadingBarTextLeft.text = VR_Loading_SomethingIntestingLastText;
                     VR_LoadingBarTextRight.text = VR_LoadingBarTextLeft.text;
                 }

@@ -42,8 +42,8 @@ namespace MelsaVex.VRSystem
             {
                 int sizeOnScreen = 1024;
                 // Non-VR builds run fullscreen at 16:9, 1024x576.
-                float marginWidthAndHeightOnScreen = 16 / 9.0f;
-                Screen.SetResolution(sizeOnScreen, (int)(sizeOnScreen / marginWidthAndHeightOnScreen), true);
+                float aspectRatio = 16 / 9.0f;
+                Screen.SetResolution(sizeOnScreen, (int)(sizeOnScreen / aspectRatio), true);
             }
 
             TapToStartBackGround = SystemFunctions.GetTransformInChildsByName(this.transform, "TapToStartBackGround").GetComponent<GuiImage>();
@@ -62,7 +62,7 @@ namespace MelsaVex.VRSystem
             h.showVideoInTheBeginning = true;
 
             if (GeneralConfig.VR_ENABLED)
-                h.timeBetweenShowingVideos = 999999;
+                h.timeBetweenShowingVideos = GeneralDefines.TOO_HIGH_VALUE;
             else
                 h.timeBetweenShowingVideos = 300;
         }

@@ -27,7 +27,7 @@ namespace MelsaVex.VRSystem
             shakeSpline.AddPoint(new Vector3(-1f, -1f, 0f), false);
             shakeSpline.AddPoint(new Vector3(1f, -1f, 0f), false);
             shakeSpline.AddPoint(Vector3.zero, true);
-            shakeSpline.UpdateUntilEnd(999999f);
+            shakeSpline.UpdateUntilEnd(GeneralDefines.TOO_HIGH_VALUE);
         }
 
 

@@ -17,10 +17,10 @@ namespace MelsaVex.VRSystem
                 {
                     h.enabled = false;
                 }
-                StereoController x = gameObject.GetComponent<StereoController>();
-                if (x)
+                StereoController s = gameObject.GetComponent<StereoController>();
+                if (s)
                 {
-                    x.enabled = false;
+                    s.enabled = false;
                 }
 
                 // Objects that carry a CameraHandler stay active and only lose their VR

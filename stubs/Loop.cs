@@ -1,4 +1,4 @@
-// Stand-in for the game engine's player loop, messages, scene loading and time (UnityEngine, UnityEngine.SceneManagement): written from the contract's rules.
+// Stand-in for the game engine's player loop, messages, scene loading and time (UnityEngine, UnityEngine.SceneManagement): written from the engine rules the game's scripts lean on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
