@@ -25,7 +25,6 @@ namespace UnityEngine
         public override int GetHashCode() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static Object Instantiate(Object original) => Engine.Instantiate(original);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Instantiate(original);
         public static void Destroy(Object obj) => Engine.Destroy(obj, true);
         public static void DontDestroyOnLoad(Object target)
